@@ -127,7 +127,7 @@ namespace AlleTro
         {
             Debug.Log("ADMOB - Banner - Hide.");
             banner.Hide();
-            ChangeCamerasRect(new Rect(0f, 0f, 1f, 1f));
+            ChangeCamerasRect(new Rect());
         }
 
         public override void RequestAd()

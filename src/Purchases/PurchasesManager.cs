@@ -162,7 +162,7 @@ namespace Purchases
         public void UnlockCharacter(string id, bool logAnalytics = true, bool saveGameData = true)
         {
             int index = this.GetCharacterIndex(id);
-            if(index < this.characters.Length)
+            if(index >= 0 && index < this.characters.Length)
             {
                 this.UnlockCharacter(index, logAnalytics, saveGameData);
             }
@@ -170,7 +170,8 @@ namespace Purchases
 
         public void UnlockCharacter(int index, bool logAnalytics = true, bool saveGameData = true)
         {
-            
+            characters[index].Unlock(index, saveGameData, logAnalytics);
+            this.OnCharacterUnlocked();
         }
 
         /// <summary>
