@@ -80,4 +80,4 @@ foreach (KeyValuePair<string, UILabel> label in labels)
 	Console.WriteLine(label.Key + ": " + label.Value.text);
 }
 shop.OnStarterPackClicked();
-Console.WriteLine("Starter pack shown: " + starterPack.activeSelf + ", boost pack shown: " + boostPack.activeSelf);
+Console.WriteLine("After the store answered unpaid, starter pack shown: " + starterPack.activeSelf + ", boost pack shown: " + boostPack.activeSelf);
