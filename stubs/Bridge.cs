@@ -24,7 +24,6 @@ namespace AlleTro
 		public static Action<string, string> BannerAdDisplayListenerDelegate;
 
 		private static string displayListenerTag;
-		private static Dictionary<string, string> prices = new Dictionary<string, string>();
 
 		public static bool IsBannerShown { get; private set; }
 		public static bool IsStoreLoaded { get; private set; }
@@ -62,7 +61,6 @@ namespace AlleTro
 
 		public static void loadStore()
 		{
-			prices = new Dictionary<string, string>(storeProducts);
 			IsStoreLoaded = true;
 			IsConnected = true;
 		}
@@ -70,14 +68,14 @@ namespace AlleTro
 		public static string getProductLocalizedPrice(string id)
 		{
 			string price;
-			return prices.TryGetValue(id, out price) ? price : string.Empty;
+			return IsStoreLoaded && storeProducts.TryGetValue(id, out price) ? price : string.Empty;
 		}
 
 		// The store answers as the plugin does, with a Unity message to AppEventHandler; it sells only
 		// the products it holds.
 		public static void buyProduct(string id)
 		{
-			bool paid = purchasesPaid && prices.ContainsKey(id);
+			bool paid = purchasesPaid && IsStoreLoaded && storeProducts.ContainsKey(id);
 			GameObject.Find("AppEventHandler").SendMessage("OnTransactionResult", id + "," + paid);
 		}
 	}
