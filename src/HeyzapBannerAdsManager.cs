@@ -31,8 +31,8 @@ public class HeyzapBannerAdsManager : MonoBehaviour
     static Rect lastBannerRect;
 
     /// <summary>
-    /// Runs only once, on the first show. The listener is attached before the display listener tag
-    /// is set.
+    /// Runs only once, on the first show or hide. The listener is attached before the display
+    /// listener tag is set.
     /// </summary>
     static void Init()
     {
@@ -111,6 +111,10 @@ public class HeyzapBannerAdsManager : MonoBehaviour
 
     public static void HideHeyzapBannerAd()
     {
+        if (!initBanner)
+        {
+            Init();
+        }
         // The cameras regain the full screen before the banner is hidden.
         BannerRect = new Rect();
         ChangeCamerasRect(BannerRect);

@@ -45,6 +45,11 @@ public class AdMobTests : GameTest
 		banner.HideAd();
 		Assert.Equal(FullScreen, cameras[0].rect);
 		Assert.False(View().IsShown);
+		banner.ShowAd();
+		Assert.Equal(0.065f, cameras[0].rect.y, 3);
+		banner.HideAd();
+		banner.RequestAd();
+		Assert.Equal(0.065f, cameras[0].rect.y, 3);
 
 		banner = new AdMobBannerManager("banner");
 		banner.RequestAd();
@@ -52,6 +57,9 @@ public class AdMobTests : GameTest
 		banner.RequestAd();
 		Assert.Equal(AdMobRequestState.FAILED, banner.RequestState);
 		Assert.Equal(FullScreen, cameras[0].rect);
+		Ad.NoFill = false;
+		banner.RequestAd();
+		Assert.Equal(0.065f, cameras[0].rect.y, 3);
 
 		Screen.width = 1536;
 		Screen.height = 2048;
@@ -88,6 +96,7 @@ public class HeyzapTests : GameTest
 	public void BannerRaisesTheCamerasByTheReportedPixelsAndShowsAgainAfterAnError()
 	{
 		Camera[] cameras = Cameras();
+		HeyzapBannerAdsManager.HideHeyzapBannerAd();
 		HeyzapBannerAdsManager.ShowHeyzapBannerAd();
 		HeyzapBannerAdsManager.ShowHeyzapBannerAd();
 		Host.Frame();

@@ -82,8 +82,8 @@ namespace AlleTro
                 =>
             {
                 OnAdLoaded(this, args);
-                // Only the first load after construction applies the saved rect; later loads leave
-                // the cameras as they are.
+                // A load applies the saved rect unless the banner is already showing; hiding or a
+                // failed load clears that, so the next load raises the cameras again.
                 if (!IsShowed)
                 {
                     BannerRect = lastBannerRect;
@@ -95,9 +95,10 @@ namespace AlleTro
             banner.OnAdFailedToLoad += (object sender, AdFailedToLoadEventArgs args) =>
             {
                 OnAdFailedToLoad(this, args);
-                // A failed load stores zero height, which puts the cameras back to full screen.
+                // A failed load stores zero height, which puts the cameras back to full screen. The
+                // saved rect stays for the next load.
                 BannerRect = new Rect();
-                lastBannerRect = new Rect();
+                IsShowed = false;
                 ChangeCamerasRect(BannerRect);
             };
 
@@ -120,7 +121,14 @@ namespace AlleTro
         public override void ShowAd()
         {
             Debug.Log("ADMOB - Banner - Show.");
+            // The saved rect is restored only when coming back from hidden.
+            if (!IsShowed)
+            {
+                BannerRect = lastBannerRect;
+                ChangeCamerasRect(BannerRect);
+            }
             banner.Show();
+            IsShowed = true;
         }
 
         public void HideAd()
@@ -128,6 +136,7 @@ namespace AlleTro
             Debug.Log("ADMOB - Banner - Hide.");
             banner.Hide();
             ChangeCamerasRect(new Rect());
+            IsShowed = false;
         }
 
         public override void RequestAd()
